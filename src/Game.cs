@@ -40,9 +40,9 @@ namespace Game
         public Background backGround;
 
         /// <summary>
-        /// Starts at the main menu, so the intro branch runs only if a state change leads there.
+        /// Starts at the intro, which hands over to the main menu when it ends.
         /// </summary>
-        State currentState = State.mainMenu;
+        State currentState = State.intro;
         State newState = State.mainMenu;
 
         //Views

@@ -194,9 +194,9 @@ namespace Game
             screenArray[9].optionArray[0].kanjiString = new int[] { 162, 168, 257, 216 };
             screenArray[9].optionArray[0].romajiString = new int[] { 48, 19, 0, 6, 4 };
             screenArray[9].optionArray[0].type = 1;
-            // Five values, so this switch yields stage indices 0..4 when the game starts from this
+            // Six values, so this switch yields stage indices 0..5 when the game starts from this
             // screen.
-            screenArray[9].optionArray[0].numValues = 5;
+            screenArray[9].optionArray[0].numValues = 6;
             screenArray[9].optionArray[0].currentValue = 0;
             screenArray[9].optionArray[0].values = new List<int[]>();
             screenArray[9].optionArray[0].values.Add(new int[] { 48, 241 });
@@ -204,6 +204,7 @@ namespace Game
             screenArray[9].optionArray[0].values.Add(new int[] { 31, 241 });
             screenArray[9].optionArray[0].values.Add(new int[] { 31, 242 });
             screenArray[9].optionArray[0].values.Add(new int[] { 31, 243 });
+            screenArray[9].optionArray[0].values.Add(new int[] { 31, 244 });
 
 
             // option 1
@@ -304,7 +305,7 @@ namespace Game
             else
             {
                 // Screen 7 has no options, so it skips all option input; screen 8 is handled
-                // above. Both still reach the cancel check at the end of this method.
+                // above. Screen 7 still reaches the cancel check at the end of this method.
                 if (currentScreen != 7)
                 {
                     // up/down
@@ -344,7 +345,7 @@ namespace Game
                         if ((keyset.leftButton && !keyset.prevLeftButton) || (keyset.stickDirection == 3 && keyset.prevStickDirection == -1))
                         {
                             // Switch values wrap over 0..numValues-1 in both directions; with
-                            // numValues 5, left from 0 gives 4.
+                            // numValues 6, left from 0 gives 5.
                             if (screenArray[currentScreen].optionArray[selectedOption].currentValue > 0)
                             {
                                 screenArray[currentScreen].optionArray[selectedOption].currentValue--;
@@ -418,7 +419,7 @@ namespace Game
                                 currentScreen = 6;
                                 selectedOption = 1;
                                 break;
-                            // Stage-select start: the stage is the stage switch's index (0..4) and
+                            // Stage-select start: the stage is the stage switch's index (0..5) and
                             // the background style comes from the second switch's index (0..2);
                             // both are read from this screen's own options, so option order on
                             // screen 9 must stay as set up.
@@ -463,8 +464,8 @@ namespace Game
                     }
                 }
             }
-            // pulsar X y volver atras (cancelar)
-            if (keyset.XButton & !keyset.prevXButton)                                          //Cancelar
+            // pulsar X y volver atras (cancelar); en la pantalla 8 X solo retrocede una letra
+            if (currentScreen != 8 && keyset.XButton & !keyset.prevXButton)                                          //Cancelar
             {
                 // Only the title screen has prevScreenID -1, so X does nothing there.
                 if (screenArray[currentScreen].prevScreenID != -1)

@@ -103,6 +103,12 @@ namespace Game
 
         public void draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
+            // El cartel y el número de fase (la fase 0 se muestra como 1) con el mismo fundido
+            if (showSign)
+            {
+                spriteBatch.Draw(stageSign, signPos, null, Color.White * (fadeValue / 100f), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.01f);
+                spriteBatch.DrawString(font, (currentStageID + 1) + "", signPos + textPos, Color.Black * (fadeValue / 100f), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            }
         }
     }
 }
