@@ -116,24 +116,18 @@ namespace Game.Tests
         {
             using var play = new Play();
             var p = play.Game.player;
-            Move(play, new KeySet { stickDirection = -1, leftStickX = 1 });
+            play.Step(p, new KeySet { stickDirection = -1, leftStickX = 1 });
             Assert.Equal(new Vector2(122.5f, 144), p.pos);
             p.pos = new Vector2(239, 1);
-            Move(play, new KeySet { stickDirection = -1, leftStickX = 1, leftStickY = 1 });
+            play.Step(p, new KeySet { stickDirection = -1, leftStickX = 1, leftStickY = 1 });
             Assert.Equal(new Vector2(240, 0), p.pos);
 
             p.pos = new Vector2(100, 100);
-            Move(play, new KeySet { stickDirection = 0, leftStickY = 1, L2Button = true });
+            play.Step(p, new KeySet { stickDirection = 0, leftStickY = 1, L2Button = true });
             Assert.Equal(new Vector2(100, 57.5f), p.pos);
             // Still held: no second dash.
-            Move(play, new KeySet { stickDirection = 0, leftStickY = 1, L2Button = true, prevL2Button = true });
+            play.Step(p, new KeySet { stickDirection = 0, leftStickY = 1, L2Button = true, prevL2Button = true });
             Assert.Equal(new Vector2(100, 55), p.pos);
-        }
-
-        internal static State Move(Play play, KeySet keys)
-        {
-            var g = play.Game;
-            return g.player.update(new GameTime(), keys, g.backGround, g.enemyManager.enemyList, play.Audio, play.Bullets);
         }
 
         [Fact]

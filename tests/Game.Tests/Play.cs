@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -67,6 +68,10 @@ namespace Game.Tests
         public BulletManager Bullets => Field<BulletManager>(Game, "bulletManager");
         public int Selected => Field<int>(Game.menu, "selectedOption");
         public int Scroll => Field<tileBackground>(Game.backGround, "tileBackground").scroll;
+
+        /// <summary>One Player.update as Game.Update makes it, with the given buttons.</summary>
+        public State Step(Player p, KeySet keys) =>
+            p.update(new GameTime(), keys, Game.backGround, Game.enemyManager.enemyList, Audio, Bullets);
 
         /// <summary>Runs n frames with the given keys held, then releases them.</summary>
         public void Frames(int n, params Keys[] held)
