@@ -70,8 +70,8 @@ namespace Game.Tests
         public int Scroll => Field<tileBackground>(Game.backGround, "tileBackground").scroll;
 
         /// <summary>One Player.update as Game.Update makes it, with the given buttons.</summary>
-        public State Step(Player p, KeySet keys) =>
-            p.update(new GameTime(), keys, Game.backGround, Game.enemyManager.enemyList, Audio, Bullets);
+        public State Step(Player p, KeySet buttons) =>
+            p.update(new GameTime(), buttons, Game.backGround, Game.enemyManager.enemyList, Audio, Bullets);
 
         /// <summary>Runs n frames with the given keys held, then releases them.</summary>
         public void Frames(int n, params Keys[] held)
