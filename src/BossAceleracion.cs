@@ -112,7 +112,7 @@ namespace Game
                 }
             }
 
-            if (waitCont == 0) //Para que espere a empezar a disparar
+            if (waitCont == wait) //Para que espere a empezar a disparar
             {
                 // One ring is fired every 16 updates, and shootCont stops counting once it reaches
                 // 6000 + shootTime.

@@ -151,8 +151,10 @@ namespace Game
 
             if (dead)
             {
-                // Moved far below the screen rather than removed from the list.
+                // Moved far below the screen, with its shield balls, rather than removed from the
+                // list.
                 pos.Y = 2000;
+                for (int x = 0; x < numShields; x++) shieldBallArray[x].pos.Y = 2000;
             }
             else
             {

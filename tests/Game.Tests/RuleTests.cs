@@ -59,10 +59,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BossAceleracionFiresRingsOfFifteenEverySixteenFramesAndTakesShotDamage()
+        public void BossAceleracionWaitsThenFiresRingsOfFifteenEverySixteenFramesAndTakesShotDamage()
         {
             using var play = new Play();
             var boss = new BossAceleracion(112, 32, 32, 128, 0);
+            Run(play, boss, 32);
+            Assert.Empty(fire);
             Run(play, boss, 17);
             Assert.Equal(30, fire.Count);
             Assert.All(fire, b => Assert.Equal(2, b.color));
@@ -124,6 +126,11 @@ namespace Game.Tests
             Assert.Empty(fire);
             for (int i = 0; i < 480 && fire.Count == 0; i++) Run(play, boss, 1);
             Assert.Equal(2, Assert.IsType<EnemyBoingBullet>(Assert.Single(fire)).color);
+
+            // Dead, it leaves the screen with its shield balls.
+            boss.healthPoints = 0;
+            Run(play, boss, 2);
+            Assert.All(Play.Field<shieldBall[]>(boss, "shieldBallArray"), b => Assert.True(b.pos.Y > 240));
         }
 
         [Fact]
