@@ -52,9 +52,9 @@ namespace Game
         public void loadTileMap(int id)
         {
             // The path is relative to the working directory, not the content folder. The reader is
-            // never closed.
+            // closed when the method ends, also when a bad line throws.
             string file = "map" + id + ".txt";
-            StreamReader sr = new StreamReader(file);
+            using StreamReader sr = new StreamReader(file);
             line = sr.ReadLine();
             valueString = line.Split(new[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             tileBackground.width = 16;

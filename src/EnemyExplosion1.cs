@@ -51,7 +51,7 @@ namespace Game
 
         public override void update(GameTime gameTime, Player chica, Camera2d cam, List<Bullet> playerBulletList, List<Bullet> enemyBulletList, List<Enemy> enemyList, AudioManager audioManager, ScoreManager scoreManager, int time)
         {
-
+            pos += speed;
 
             // Fades during the last five frames before removal, 0.2 each frame. The transparency
             // is not used in draw.

@@ -208,12 +208,14 @@ namespace Game
                         float newDirX = pos.X - teleportOrigin.X;
                         // After clamping, the direction is rebuilt from the real displacement so
                         // the trail follows the shortened path. Y is negated again to keep stick
-                        // orientation. If the clamp lands the player back on the origin, module is
-                        // 0 and the division yields NaN.
+                        // orientation. If the clamp lands the player back on the origin, both
+                        // offsets are 0 and module is set to 1, so the direction is 0 and the trail
+                        // stays on her.
                         float newDirY = pos.Y - teleportOrigin.Y;
 
                         //Calculate new module vector
                         module = (float)Math.Sqrt(newDirX * newDirX + newDirY * newDirY);
+                        if (module == 0) module = 1;
                         teleportDir.X = (float)(newDirX / module);
                         teleportDir.Y = (float)(-(newDirY / module));
                     }
@@ -685,8 +687,10 @@ namespace Game
                 }
             }
 
-            // The shield frame is 18x18, so it rotates about (9, 9). It is drawn at drawPos, which
-            // the trail may have moved to its last copy.
+            // The shield frame is 18x18, so it rotates about (9, 9). It is drawn on the player,
+            // not where the trail left drawPos.
+            drawPos.X = pos.X + 8;
+            drawPos.Y = pos.Y + 8;
             rotationPoint.X = 9;
             rotationPoint.Y = 9;
             // The shield uses the colour rows (16 or 34) until 24 frames before overheat, then

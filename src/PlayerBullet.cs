@@ -123,10 +123,10 @@ namespace Game
         {
             if (hit)
             {
-                center.X = 6.5f;
-                center.Y = 6.5f;
-                drawPos.X = pos.X + 6.5f;
-                drawPos.Y = pos.Y + 6.5f;
+                center.X = 5.5f;
+                center.Y = 5.5f;
+                drawPos.X = pos.X + 1.5f;
+                drawPos.Y = pos.Y + 7;
 
                 // Explosion frames are 11 px wide, 13 px apart starting at x = 5, drawn centered
                 // at the bullet's middle.

@@ -137,6 +137,8 @@ namespace Game
             // The file must exist and hold numScores pairs of lines. A missing line makes line
             // null and Split throws, and a malformed number makes int.Parse throw.
             sr = new StreamReader("highScores.txt");
+            // Disposed when the method ends, so a line that throws still closes the file.
+            using StreamReader reader = sr;
 
             for (int i = 0; i < numScores; i++)
             {
