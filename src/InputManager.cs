@@ -37,7 +37,7 @@ namespace Game
             keySet.releasedDownButton        = false;
             keySet.releasedXButton          = false;
             keySet.releasedOButton          = false;
-            keySet.releasedQButton      = false;
+            keySet.releasedCButton      = false;
             keySet.releasedTButton = false;
             keySet.releasedL1Button      = false;
             keySet.releasedR1Button      = false;
@@ -48,7 +48,7 @@ namespace Game
             keySet.prevDownButton        = false;
             keySet.prevXButton          = false;
             keySet.prevOButton          = false;
-            keySet.prevQButton      = false;
+            keySet.prevCButton      = false;
             keySet.prevTButton = false;
             keySet.prevL1Button      = false;
             keySet.prevR1Button      = false;
@@ -64,7 +64,7 @@ namespace Game
             keySet.prevLeftButton = keySet.leftButton;
             keySet.prevXButton = keySet.XButton;
             keySet.prevOButton = keySet.OButton;
-            keySet.prevQButton = keySet.CButton;
+            keySet.prevCButton = keySet.CButton;
             keySet.prevTButton = keySet.TButton;
             keySet.prevL1Button = keySet.L1Button;
             keySet.prevR1Button = keySet.R1Button;
@@ -109,7 +109,7 @@ namespace Game
             keySet.releasedLeftButton = false;
             keySet.releasedXButton = false;
             keySet.releasedOButton = false;
-            keySet.releasedQButton = false;
+            keySet.releasedCButton = false;
             keySet.releasedTButton = false;
             keySet.releasedL1Button = false;
             keySet.releasedR1Button = false;
@@ -133,8 +133,8 @@ namespace Game
             if (keySet.prevOButton && !keySet.OButton)
                 keySet.releasedOButton = true;
 
-            if (keySet.prevQButton && !keySet.CButton)
-                keySet.releasedQButton = true;
+            if (keySet.prevCButton && !keySet.CButton)
+                keySet.releasedCButton = true;
 
             if (keySet.prevTButton && !keySet.TButton)
                 keySet.releasedTButton = true;

@@ -11,8 +11,8 @@ namespace Game
         public int prevStickDirection;
         public bool rightButton, leftButton, upButton, downButton, XButton, OButton, CButton, TButton, L1Button, R1Button, L2Button;
         public bool releasedRightButton, releasedLeftButton, releasedUpButton, releasedDownButton, releasedXButton, releasedOButton,
-        releasedQButton, releasedTButton, releasedL1Button, releasedR1Button, releasedL2Button;
-        public bool prevRightButton, prevLeftButton, prevUpButton, prevDownButton, prevXButton, prevOButton, prevQButton,
+        releasedCButton, releasedTButton, releasedL1Button, releasedR1Button, releasedL2Button;
+        public bool prevRightButton, prevLeftButton, prevUpButton, prevDownButton, prevXButton, prevOButton, prevCButton,
         prevTButton, prevL1Button, prevR1Button, prevL2Button;
     }
 }
