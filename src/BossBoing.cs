@@ -199,7 +199,6 @@ namespace Game
                         directionX /= module;
                         directionY /= module;
                     }
-                    float test = (float)Math.Sqrt(Math.Pow(directionX, 2) + Math.Pow(directionY, 2));
 
                     // Radius 24 around pos + 7; with a 24x24 body and 13x13 ball sprites this
                     // centres the ring near the body centre.

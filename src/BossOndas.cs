@@ -232,9 +232,6 @@ namespace Game
                             y = y / normAux;
                         }
 
-                        float speedModule = (float)Math.Sqrt(Math.Pow(x, 2) + Math.Pow(y, 2));
-                        float scalar = x * shootSpeedX + y * shootSpeedY;
-
                         enemyBulletList.Add(new EnemyRegularBullet(pos.X + 8, pos.Y + 8, shootSpeedX * x, shootSpeedY * y, shootColor));
                     }
                 }
@@ -267,9 +264,6 @@ namespace Game
                             x = x / normAux;
                             y = y / normAux;
                         }
-
-                        float speedModule = (float)Math.Sqrt(Math.Pow(x, 2) + Math.Pow(y, 2));
-                        float scalar = x * shootSpeedX + y * shootSpeedY;
 
                         // This ring moves at a fixed 1.5 px per frame, slower than the 2.0 of the
                         // single-color ring.

@@ -557,7 +557,6 @@ namespace Game
                 }
             }
 
-            bool collides = true;
             // The shadow maps the 256x240 area into a smaller region offset by 48 px: X scales by
             // 0.625 and Y by 0.6.
             shadowPos.X = 48 + pos.X * 0.625f;
