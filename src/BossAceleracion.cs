@@ -196,8 +196,8 @@ namespace Game
                         // One unit of i is 2 degrees, so 0..179 covers a full circle.
                         for (int i = 0; i < 180; ++i)
                         {
-                            aux = (float)Math.Cos(((double)i) * Math.PI / 90.0);
-                            aux2 = (float)Math.Sin(((double)i) * Math.PI / 90.0);
+                            aux = (float)Math.Cos(i * Math.PI / 90.0);
+                            aux2 = (float)Math.Sin(i * Math.PI / 90.0);
                             float long1 = (float)Math.Sqrt(Math.Pow(aux,2) + Math.Pow(aux2,2));
                             if (long1 != 0)
                             {

@@ -141,8 +141,8 @@ namespace Game
                         shootColor = 0;
                     // One unit of i is 2 degrees (PI/90), so each step of 4 turns the spiral by 8
                     // degrees, e.g. i = 45 points straight down.
-                    rx = (float)Math.Cos(((double)i) * Math.PI / 90.0);
-                    ry = (float)Math.Sin(((double)i) * Math.PI / 90.0);
+                    rx = (float)Math.Cos(i * Math.PI / 90.0);
+                    ry = (float)Math.Sin(i * Math.PI / 90.0);
                     float long1 = (float)Math.Sqrt(Math.Pow(rx, 2) + Math.Pow(ry, 2));
                     if (long1 != 0)
                     {

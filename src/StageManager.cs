@@ -30,7 +30,7 @@ namespace Game
         private int signCount = 0;
         private int signTime = 100;
         private Vector2 signPos = new Vector2(0f, 0f);
-        private int fadeValue = (int)(0);
+        private int fadeValue = 0;
 
         public StageManager(Texture2D stageSign)
         {
