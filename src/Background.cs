@@ -61,7 +61,7 @@ namespace Game
             tileBackground.height = int.Parse(valueString[1]);
             tileBackground.scroll = 0;
             tileBackground.scrollSpeed = 1;
-            tileBackground.map = new int[16][]; //Width
+            tileBackground.map = new int[tileBackground.width][]; //Width
             for (int x = 0; x < tileBackground.width; x++)
             {
                 tileBackground.map[x] = new int[tileBackground.height];//Height

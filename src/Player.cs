@@ -152,9 +152,9 @@ namespace Game
             if (pos.X < 0) pos.X = 0;
             // The player sprite is 16x16, so the top-left corner is clamped to 0..240 on X and
             // 0..224 on Y, inside a 256x240 area.
-            if (pos.X + 16 > 256) pos.X = 256 - 16;
+            if (pos.X + sizeX > 256) pos.X = 256 - sizeX;
             if (pos.Y < 0) pos.Y = 0;
-            if (pos.Y + 16 > 240) pos.Y = 240 - 16;
+            if (pos.Y + sizeY > 240) pos.Y = 240 - sizeY;
 
             // The dash fires only on the frame L2 goes from up to down, and only when no dash is
             // running. With a centred stick the origin is recorded but no dash starts.
@@ -183,9 +183,9 @@ namespace Game
                         corregido = true;
                     }
 
-                    if (pos.X + 16 > 256)
+                    if (pos.X + sizeX > 256)
                     {
-                        pos.X = 256 - 16;
+                        pos.X = 256 - sizeX;
                         corregido = true;
                     }
 
@@ -195,9 +195,9 @@ namespace Game
                         corregido = true;
                     }
 
-                    if (pos.Y + 16 > 240)
+                    if (pos.Y + sizeY > 240)
                     {
-                        pos.Y = 240 - 16;
+                        pos.Y = 240 - sizeY;
                         corregido = true;
                     }
 
