@@ -173,10 +173,10 @@ namespace Game
                 // Reseeding from position and stage time varies the explosion layout from death to
                 // death.
                 rand = new Random((int)(pos.X + pos.Y + time)) ;
-                int numExplotions = rand.Next(5, 8);
-                // The loop is inclusive, so it spawns one more explosion than numExplotions: 6 to
+                int numExplosions = rand.Next(5, 8);
+                // The loop is inclusive, so it spawns one more explosion than numExplosions: 6 to
                 // 8 in total.
-                for (int i = 0; i <= numExplotions; i++)
+                for (int i = 0; i <= numExplosions; i++)
                     enemyList.Add(new EnemyExplosion1(pos.X + frameSize.X / 2 + rand.Next(0, 32) - 16, pos.Y + frameSize.Y / 2 + rand.Next(0, 32) - 16, rand.Next(0, 4) - 1, rand.Next(0, 4) - 1, rand.Next(0, 2), rand.Next(8, 17), rand.Next(0, 4)));
             }
 
